@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Vuforia
+{
+    /// <summary>
+    /// Concrete subclass with no members of its own. All behaviour comes from the abstract base.
+    /// </summary>
+    public class CloudRecoBehaviour : CloudRecoAbstractBehaviour
+    {
+    }
+}
