@@ -11,9 +11,9 @@ public static class Scenes
     public static readonly (string, Action)[] All =
     {
         ("Menu", Menu),
-        ("GameLv1", () => { }),
-        ("GameLv2", () => { }),
-        ("GameLv3", () => { }),
+        ("GameLv1", () => Level(1)),
+        ("GameLv2", () => Level(2)),
+        ("GameLv3", () => Level(3)),
         ("Treasure", () => { }),
         ("Hologram", () => { }),
         ("AR", () => { }),
@@ -55,5 +55,39 @@ public static class Scenes
         colours.圖像 = Add<Image>(title);
         colours.顏色順序 = new[] { Color.red, new Color(0, 1, 0), new Color(0, 0, 1) };
         colours.換顏色速度 = 5f;
+    }
+
+    /// <summary>Items fly from their spawn point to their lane's end and meet the player's row (y -2.46) at its lane.</summary>
+    static void Level(int n)
+    {
+        var spawner = Obj("Spawner");
+        Add<Spawner>(spawner, "startTime", 1f, "repeatingTime", 2f, "waitTime", 0.3f,
+            "goodObj", new[] { Item("Good1", "Good"), Item("Good2", "Good") }, "badObj", new[] { Item("Bad1", "Bad") },
+            "spawnPos", new[] { Obj("SpawnPos0", x: -0.72f, y: 3), Obj("SpawnPos1", x: 0.36f, y: 3), Obj("SpawnPos2", x: 2.56f, y: 3) });
+        var player = Obj("Player", tag: "Player", x: -4.43f, y: -2.46f);
+        player.transform.localScale = new Vector3(1.6f, 1.6f, 1.6f);
+        var right = new Sprite { name = "PlayerRight" };
+        player.AddComponent<SpriteRenderer>().sprite = right;
+        player.AddComponent<BoxCollider2D>();
+        Add<Player>(player, "rightSprite", right, "leftSprite", new Sprite { name = "PlayerLeft" }, "speed", 0.25f);
+        Obj("DestroyChecker", tag: "DestroyChecker", y: -5.5f).AddComponent<BoxCollider2D>().size = new Vector2(30, 1);
+        Add<SmallManager>(Obj("SmallManager"), new object[]
+        {
+            "menuSceneName", "Menu", "thisSceneName", "GameLv" + n, "nextSceneName", n < 3 ? "GameLv" + (n + 1) : "Menu",
+            "gameLvNum", n, "levelTimeMax", 30f, "levelTimeText", Obj("LevelTimeText").AddComponent<Text>(), "lifeMax", 3,
+            "lifeSprite", new[] { Obj("Life1"), Obj("Life2"), Obj("Life3") }, "goalValueMax", 3 + 2 * n,
+            "goalValueText", Obj("GoalValueText").AddComponent<Text>(), "spawners", new[] { spawner }, "startPanel", Obj("StartPanel"),
+            "winPanel", Obj("WinPanel", active: false), "losePanel", Obj("LosePanel", active: false),
+        }.Concat(Loading()).ToArray());
+    }
+
+    static GameObject Item(string name, string tag)
+    {
+        var g = Engine.Prefab(new GameObject(name) { tag = tag });
+        g.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+        g.AddComponent<SpriteRenderer>().sprite = new Sprite { name = name };
+        g.AddComponent<BoxCollider2D>();
+        g.AddComponent<AudioSource>();
+        return Add<GameOBJ>(g, "moveDuration", 3f, "scaleDuration", 3f, "scaleValue", 1.5f).gameObject;
     }
 }

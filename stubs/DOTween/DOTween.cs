@@ -68,7 +68,7 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        static Vector3 Lerp(Vector3 a, Vector3 b, float k) => a + (b - a) * k;
+        static Vector3 Lerp(Vector3 a, Vector3 b, float k) => k >= 1 ? b : a + (b - a) * k;
 
         public static Tween DOMove(this Transform target, Vector3 endValue, float duration) =>
             new(target, duration, () => { var start = target.position; return k => target.position = Lerp(start, endValue, k); });
@@ -80,7 +80,7 @@ namespace DG.Tweening
             new(target, duration, () => { var start = target.localScale; return k => target.localScale = Lerp(start, endValue, k); });
 
         public static Tween DOFade(this RawImage target, float endValue, float duration) =>
-            new(target, duration, () => { float start = target.color.a; return k => target.color = new Color(target.color.r, target.color.g, target.color.b, start + (endValue - start) * k); });
+            new(target, duration, () => { float start = target.color.a; return k => target.color = new Color(target.color.r, target.color.g, target.color.b, k >= 1 ? endValue : start + (endValue - start) * k); });
 
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {

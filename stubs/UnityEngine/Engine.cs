@@ -1,5 +1,6 @@
 // Stand-in for the Unity player itself, the part the host drives: the frame loop with its messages
-// in Unity's order, the 0.02 s game clock, Invoke timers, coroutines, scene loading and destroying.
+// in Unity's order, the 0.02 s game clock, Invoke timers, coroutines, 2D contacts, DOTween's
+// updates, scene loading and destroying.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -26,6 +27,7 @@ namespace UnityEngine
         static readonly List<Routine> routines = new();
         static readonly List<Action> atFrameEnd = new();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new();
+        static HashSet<(BoxCollider2D, BoxCollider2D)> touching = new();
 
         public static IReadOnlyList<GameObject> Objects => objects;
 
@@ -41,6 +43,14 @@ namespace UnityEngine
             DataPath = dataPath;
             PlayerPrefs.values = null;
             Load(firstScene);
+        }
+
+        /// <summary>Keeps an object out of the scene, as a prefab that Object.Instantiate clones.</summary>
+        public static GameObject Prefab(GameObject g)
+        {
+            g.prefab = true;
+            objects.Remove(g);
+            return g;
         }
 
         public static IEnumerable<T> Active<T>() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
@@ -68,6 +78,7 @@ namespace UnityEngine
                 Call(b, "Start");
             }
             Each("FixedUpdate");
+            Contacts();
             Each("Update");
             foreach (var t in timers.Where(t => t.due <= frame).ToList())
             {
@@ -78,6 +89,7 @@ namespace UnityEngine
             }
             timers.RemoveAll(t => t.owner is not null && !t.owner);
             Resume(false);
+            DG.Tweening.Tween.UpdateAll(Step);
             Each("LateUpdate");
             foreach (var act in atFrameEnd.ToList())
             {
@@ -96,6 +108,27 @@ namespace UnityEngine
         {
             foreach (var b in Live())
                 if (b.started && b && b.enabled && b.gameObject.activeInHierarchy) Call(b, message);
+        }
+
+        /// <summary>Boxes that start to overlap send OnTriggerEnter2D(other) to both objects.</summary>
+        static void Contacts()
+        {
+            var boxes = Active<BoxCollider2D>().Where(c => c.enabled).ToList();
+            var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
+            foreach (var a in boxes)
+                foreach (var b in boxes.Where(b => b != a && Overlap(a, b)))
+                {
+                    now.Add((a, b));
+                    if (!touching.Contains((a, b)) && a && b)
+                        a.gameObject.SendMessage("OnTriggerEnter2D", b);
+                }
+            touching = now;
+        }
+
+        static bool Overlap(BoxCollider2D a, BoxCollider2D b)
+        {
+            Vector3 pa = a.transform.position, pb = b.transform.position, sa = a.transform.localScale, sb = b.transform.localScale;
+            return Math.Abs(pa.x - pb.x) * 2 < a.size.x * sa.x + b.size.x * sb.x && Math.Abs(pa.y - pb.y) * 2 < a.size.y * sa.y + b.size.y * sb.y;
         }
 
         static void Load(string name)
