@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using Vuforia;
 
 public static class Game
 {
@@ -37,6 +38,9 @@ public static class Game
                 Input.keyDown = Enum.Parse<KeyCode>(a[1], true);
                 Engine.Frame();
                 break;
+            case "track": Find(a[1]).GetComponent<TrackableBehaviour>().SetStatus(Enum.Parse<TrackableBehaviour.Status>(a[2], true)); break;
+            case "pause": VuforiaARController.Instance.Pause(true); break;
+            case "resume": VuforiaARController.Instance.Pause(false); break;
             case "wait": Engine.Wait(F(a[1])); break;
             case "show": Show(a.Length > 1 ? a[1] : null); break;
             default: Console.WriteLine("unknown command: " + a[0]); break;

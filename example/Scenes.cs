@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
+using Vuforia;
 
 public static class Scenes
 {
@@ -14,7 +15,7 @@ public static class Scenes
         ("GameLv1", () => Level(1)),
         ("GameLv2", () => Level(2)),
         ("GameLv3", () => Level(3)),
-        ("Treasure", () => { }),
+        ("Treasure", Treasure),
         ("Hologram", () => { }),
         ("AR", () => { }),
     };
@@ -89,5 +90,46 @@ public static class Scenes
         g.AddComponent<BoxCollider2D>();
         g.AddComponent<AudioSource>();
         return Add<GameOBJ>(g, "moveDuration", 3f, "scaleDuration", 3f, "scaleValue", 1.5f).gameObject;
+    }
+
+    /// <summary>Vuforia starts at the end of the scene's first frame.</summary>
+    static void ArCamera()
+    {
+        var camera = Obj("ARCamera", tag: "MainCamera", z: -10);
+        camera.AddComponent<Camera>();
+        camera.AddComponent<ComponentFactoryStarterBehaviour>();
+        camera.AddComponent<ARCameraAutoFocus>();
+        Engine.AtFrameEnd(VuforiaARController.Instance.Start);
+    }
+
+    static void Treasure()
+    {
+        var (tipsPanel, scanPanel, treasurePanel) = (Obj("TipsPanel", active: false), Obj("ScanPanel", active: false), Obj("TreasurePanel", active: false));
+        GameObject Point(string name, float x, float scale)
+        {
+            var g = Obj(name, treasurePanel, x: x, y: scale < 1 ? -300 : 100);
+            g.transform.localScale = new Vector3(scale, scale, 1);
+            return g;
+        }
+        var scan = new object[]
+        {
+            "tips", Obj("Tips", scanPanel), "foundImage", Obj("FoundImage", scanPanel, false),
+            "backImage", Obj("BackImage", scanPanel), "toTreasurePanelButton", Obj("ToTreasurePanelButton", scanPanel, false),
+        };
+        var treasure = Add<Treasure>(Obj("Treasure"), new object[]
+        {
+            "menuSceneName", "Menu", "mainPanel", Obj("MainPanel"), "tipsPanel", tipsPanel, "scanPanel", scanPanel, "treasurePanel", treasurePanel,
+            "tips01", Obj("Tips01", tipsPanel), "tips02", Obj("Tips02", tipsPanel), "tips03", Obj("Tips03", tipsPanel),
+            "treasureIcon01", Obj("TreasureIcon01", treasurePanel), "treasureIcon02", Obj("TreasureIcon02", treasurePanel),
+            "treasureIcon03", Obj("TreasureIcon03", treasurePanel),
+            "ticket", Enumerable.Range(0, 6).Select(i => Obj("Ticket" + i, treasurePanel, false)).ToArray(),
+            "showTicketPoint", Point("ShowTicketPoint", 0, 1), "leftTicketPoint", Point("LeftTicketPoint", -300, 0.3f),
+            "middleTicketPoint", Point("MiddleTicketPoint", 0, 0.3f), "rightTicketPoint", Point("RightTicketPoint", 300, 0.3f),
+            "dontTouchTreasurePanel", Obj("DontTouchTreasurePanel", treasurePanel, false),
+        }.Concat(scan).Concat(Loading()).ToArray());
+        ArCamera();
+        for (int i = 1; i <= 3; i++)
+            Add<ARTreasureTrackableEvent>(BehaviourComponentFactory.CreateImageTarget("Target" + i).gameObject,
+                scan.Concat(new object[] { "treasureScript", treasure, "m_treasureNum", i }).ToArray());
     }
 }
