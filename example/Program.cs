@@ -34,6 +34,12 @@ public static class Game
         switch (a[0])
         {
             case "press": Press(a[1], a.Length > 2 ? int.Parse(a[2]) : null); break;
+            case "tap":
+                Input.mousePosition = new Vector3(F(a[1]), F(a[2]), 0);
+                Input.mouseButtonDown = true;
+                Engine.Frame();
+                break;
+            case "screen": (width, height) = (int.Parse(a[1]), int.Parse(a[2])); break;
             case "key":
                 Input.keyDown = Enum.Parse<KeyCode>(a[1], true);
                 Engine.Frame();

@@ -17,7 +17,7 @@ public static class Scenes
         ("GameLv3", () => Level(3)),
         ("Treasure", Treasure),
         ("Hologram", () => { }),
-        ("AR", () => { }),
+        ("AR", AR),
     };
 
     static GameObject Obj(string name, GameObject parent = null, bool active = true, string tag = "Untagged", float x = 0, float y = 0, float z = 0)
@@ -131,5 +131,39 @@ public static class Scenes
         for (int i = 1; i <= 3; i++)
             Add<ARTreasureTrackableEvent>(BehaviourComponentFactory.CreateImageTarget("Target" + i).gameObject,
                 scan.Concat(new object[] { "treasureScript", treasure, "m_treasureNum", i }).ToArray());
+    }
+
+    /// <summary>At 1920x1080 the house, bun, pineapple and pudding are tapped at x 636, 852, 1068 and 1284, y 540.</summary>
+    static void AR()
+    {
+        ArCamera();
+        var target = BehaviourComponentFactory.CreateImageTarget("ARTarget").gameObject;
+        Add<DefaultTrackableEventHandler>(target, "isPrinoRioBox", true, "tips", Obj("Tips"));
+        Animator Part(string name, float x)
+        {
+            var g = Obj(name, target, tag: name, x: x);
+            g.AddComponent<Renderer>().enabled = false;
+            var box = g.AddComponent<Collider>();
+            box.size = new Vector3(1.5f, 1.5f, 1.5f);
+            box.enabled = false;
+            return g.AddComponent<Animator>();
+        }
+        Add<AR>(Obj("AR"), new object[]
+        {
+            "houseAnim", Part("House", -3), "bunAnim", Part("Bun", -1), "pineAnim", Part("Pineapple", 1), "puddingAnim", Part("Pudding", 3),
+            "bunMat", new Material { name = "BunMaterial" }, "face", Enumerable.Range(0, 3).Select(i => new Texture { name = "Face" + i }).ToArray(),
+        }.Concat(Loading()).ToArray());
+        var model = Obj("Model");
+        var spin = Add<轉動>(model);
+        (spin.Model, spin.幅度, spin.速度, spin.StartTime) = (model.transform, new Vector3(0, 90, 0), 10, 2);
+        GameObject View(string ratio)
+        {
+            var view = Obj("View" + ratio, Obj("Frame" + ratio, active: false));
+            view.AddComponent<Image>();
+            return view;
+        }
+        var shot = Add<ScreenShot>(Obj("ScreenShot"));
+        shot.uiNeedHide = new[] { Obj("BackButton"), Obj("ScreenshotButton") };
+        (shot.viewImage16_9, shot.viewImage4_3, shot.viewTmage18_9) = (View("16_9"), View("4_3"), View("18_9"));
     }
 }
