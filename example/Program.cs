@@ -10,7 +10,7 @@ using Vuforia;
 
 public static class Game
 {
-    static int width = 1920, height = 1080;
+    static int width = 1920, height = 1080, touchFrame = -1;
 
     /// <summary>Opens Menu over a data folder (saved progress, screenshots).</summary>
     public static void Start(string dataPath)
@@ -38,6 +38,12 @@ public static class Game
                 Input.mousePosition = new Vector3(F(a[1]), F(a[2]), 0);
                 Input.mouseButtonDown = true;
                 Engine.Frame();
+                break;
+            case "touch":
+                var phase = touchFrame == Engine.frame ? TouchPhase.Moved : TouchPhase.Began;
+                Input.touches = new[] { new Touch { position = new Vector2(F(a[1]), F(a[2])), phase = phase }, new Touch { position = new Vector2(F(a[3]), F(a[4])), phase = phase } };
+                Engine.Frame();
+                touchFrame = Engine.frame;
                 break;
             case "screen": (width, height) = (int.Parse(a[1]), int.Parse(a[2])); break;
             case "key":

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.Video;
 using Vuforia;
 
 public static class Scenes
@@ -16,7 +17,7 @@ public static class Scenes
         ("GameLv2", () => Level(2)),
         ("GameLv3", () => Level(3)),
         ("Treasure", Treasure),
-        ("Hologram", () => { }),
+        ("Hologram", Hologram),
         ("AR", AR),
     };
 
@@ -165,5 +166,18 @@ public static class Scenes
         var shot = Add<ScreenShot>(Obj("ScreenShot"));
         shot.uiNeedHide = new[] { Obj("BackButton"), Obj("ScreenshotButton") };
         (shot.viewImage16_9, shot.viewImage4_3, shot.viewTmage18_9) = (View("16_9"), View("4_3"), View("18_9"));
+    }
+
+    static void Hologram()
+    {
+        var videos = Obj("Videos");
+        Add<VideoScale>(videos);
+        Add<VideoMenu>(Obj("VideoMenu"), new object[]
+        {
+            "countDownVideoPlayer", Obj("CountDownVideo").AddComponent<VideoPlayer>(), "bigButtonPanel", Obj("BigButtonPanel"),
+            "smallButtonPanel", Obj("SmallButtonPanel", active: false), "countDownVideoImage", Obj("CountDownVideoImage", active: false),
+            "hintsImage", Obj("Hints").AddComponent<RawImage>(), "bunVideoImage", Obj("BunVideoImage", videos, false),
+            "puddingVideoImage", Obj("PuddingVideoImage", videos, false), "pineVideoImage", Obj("PineVideoImage", videos, false),
+        }.Concat(Loading()).ToArray());
     }
 }
