@@ -102,7 +102,7 @@ namespace UnityEngine
             Input.touches = new Touch[0];
         }
 
-        static List<MonoBehaviour> Live() => Active<MonoBehaviour>().Where(b => b.enabled).ToList();
+        static IEnumerable<MonoBehaviour> Live() => Active<MonoBehaviour>().Where(b => b.enabled);
 
         static void Each(string message)
         {
