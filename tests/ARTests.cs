@@ -64,7 +64,7 @@ public class ARTests : GameTest
     {
         Open();
         Run("press Back");
-        Assert.True(Obj("LoadingImage").activeSelf && Obj("LoadingText").activeSelf);
+        Assert.True(LoadingShown());
         Run("wait 1.5");
         Assert.Equal("AR", Engine.scene);
         Run("wait 0.02");

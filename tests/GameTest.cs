@@ -26,6 +26,8 @@ public abstract class GameTest : IDisposable
 
     protected static GameObject Obj(string name) => Game.Find(name);
 
+    protected static bool LoadingShown() => Obj("LoadingImage").activeSelf && Obj("LoadingText").activeSelf;
+
     protected static T Field<T>(object o, string name) =>
         (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
 

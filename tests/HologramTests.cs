@@ -38,7 +38,7 @@ public class HologramTests : GameTest
         Run("press ShowPine");
         Assert.Equal(new[] { "PineVideoImage" }, Shown());
         Run("press BackToMenu");
-        Assert.True(Obj("LoadingImage").activeSelf && Obj("LoadingText").activeSelf);
+        Assert.True(LoadingShown());
         Run("wait 1.52");
         Assert.Equal("Menu", Engine.scene);
     }

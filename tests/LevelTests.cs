@@ -135,7 +135,7 @@ public class LevelTests : GameTest
     {
         OpenLevel(level);
         Run("press GameStart", "press " + button);
-        Assert.True(Obj("LoadingImage").activeSelf && Obj("LoadingText").activeSelf);
+        Assert.True(LoadingShown());
         Run("wait 1.4");
         Assert.Equal(button != "BackToMenuTopButton", Items().Any());
         Assert.Equal("GameLv" + level, Engine.scene);

@@ -14,7 +14,7 @@ public class MenuTests : GameTest
     {
         Restart(("isGameFirstTime", 1), ("gameLvFinishedNumber", finished));
         Run("press ToGame");
-        Assert.True(Obj("LoadingImage").activeSelf && Obj("LoadingText").activeSelf);
+        Assert.True(LoadingShown());
         Run("wait 1");
         Assert.Equal("Menu", Engine.scene);
         Run("wait 0.6");
@@ -30,7 +30,7 @@ public class MenuTests : GameTest
     public void SceneButtonsOpenTheirScenes(string button, string scene)
     {
         Run("press " + button, "wait 1.4");
-        Assert.True(Obj("LoadingText").activeSelf);
+        Assert.True(LoadingShown());
         Assert.Equal("Menu", Engine.scene);
         Run("wait 0.2");
         Assert.Equal(scene, Engine.scene);

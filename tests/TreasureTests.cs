@@ -29,7 +29,7 @@ public class TreasureTests : GameTest
         Run("press BackToMainPanel");
         Assert.True(On("MainPanel") && !On("ScanPanel"));
         Run("press BackToMainPanel", "press BackToMenu", "wait 1.4");
-        Assert.True(On("MainPanel") && On("LoadingImage"));
+        Assert.True(On("MainPanel") && LoadingShown());
         Run("wait 0.2");
         Assert.Equal("Menu", Engine.scene);
     }

@@ -56,7 +56,7 @@ namespace DG.Tweening
                 apply = startup();
                 playedOnce = true;
             }
-            position = Math.Min(position + deltaTime, duration);
+            position += deltaTime;
             if (position > duration - 1e-4f) position = duration;
             float k = duration > 0 ? position / duration : 1;
             apply(ease == Ease.Linear ? k : k * (2 - k));
