@@ -68,7 +68,9 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        static Vector3 Lerp(Vector3 a, Vector3 b, float k) => k >= 1 ? b : a + (b - a) * k;
+        /// <summary>The end value itself once complete.</summary>
+        static float Lerp(float a, float b, float k) => k >= 1 ? b : a + (b - a) * k;
+        static Vector3 Lerp(Vector3 a, Vector3 b, float k) => new(Lerp(a.x, b.x, k), Lerp(a.y, b.y, k), Lerp(a.z, b.z, k));
 
         public static Tween DOMove(this Transform target, Vector3 endValue, float duration) =>
             new(target, duration, () => { var start = target.position; return k => target.position = Lerp(start, endValue, k); });
@@ -80,7 +82,7 @@ namespace DG.Tweening
             new(target, duration, () => { var start = target.localScale; return k => target.localScale = Lerp(start, endValue, k); });
 
         public static Tween DOFade(this RawImage target, float endValue, float duration) =>
-            new(target, duration, () => { float start = target.color.a; return k => target.color = new Color(target.color.r, target.color.g, target.color.b, k >= 1 ? endValue : start + (endValue - start) * k); });
+            new(target, duration, () => { float start = target.color.a; return k => target.color = new Color(target.color.r, target.color.g, target.color.b, Lerp(start, endValue, k)); });
 
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {

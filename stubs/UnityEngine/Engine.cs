@@ -102,12 +102,12 @@ namespace UnityEngine
             Input.touches = new Touch[0];
         }
 
-        static IEnumerable<MonoBehaviour> Live() => Active<MonoBehaviour>().Where(b => b.enabled);
+        /// <summary>Checked as each behaviour comes up, so one turned off by an earlier one gets no message.</summary>
+        static IEnumerable<MonoBehaviour> Live() => Active<MonoBehaviour>().Where(b => b && b.enabled && b.gameObject.activeInHierarchy);
 
         static void Each(string message)
         {
-            foreach (var b in Live())
-                if (b.started && b && b.enabled && b.gameObject.activeInHierarchy) Call(b, message);
+            foreach (var b in Live().Where(b => b.started)) Call(b, message);
         }
 
         /// <summary>Boxes that start to overlap send OnTriggerEnter2D(other) to both objects.</summary>
@@ -211,8 +211,12 @@ namespace UnityEngine
         {
             foreach (var r in routines.ToList())
             {
-                if (!r.owner || !r.owner.gameObject.activeInHierarchy) routines.Remove(r);
-                if (r.stepped == frame || !routines.Contains(r)) continue;
+                if (!r.owner || !r.owner.gameObject.activeInHierarchy)
+                {
+                    routines.Remove(r);
+                    continue;
+                }
+                if (r.stepped == frame) continue;
                 bool ready = r.it.Current switch
                 {
                     WaitForEndOfFrame => endOfFrame,
