@@ -127,6 +127,11 @@ public class AR : MonoBehaviour
 
     public void Back()
     {
+		if (asyn != null)
+		{
+			return;
+		}
+
 		loadingImage.SetActive(true);
 		loadingText.SetActive(true);
 		// Activation is held back so the loading image stays up at least 1.5 seconds; LoadSceneNow

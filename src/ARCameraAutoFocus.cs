@@ -14,6 +14,12 @@ public class ARCameraAutoFocus : MonoBehaviour
 		vuforia.RegisterOnPauseCallback(OnPaused);
 	}
 
+	void OnDestroy()
+	{
+		VuforiaARController.Instance.UnregisterVuforiaStartedCallback(OnVuforiaStarted);
+		VuforiaARController.Instance.UnregisterOnPauseCallback(OnPaused);
+	}
+
 	private void OnVuforiaStarted()
     {
 		//开启自动调焦

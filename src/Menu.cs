@@ -22,6 +22,11 @@ public class Menu : MonoBehaviour
 
     public void ToGame()
     {
+        if (asyn != null)
+        {
+            return;
+        }
+
         loadingImage.SetActive(true);
         loadingText.SetActive(true);
 
@@ -57,6 +62,11 @@ public class Menu : MonoBehaviour
 
     public void ToTreasure()
     {
+        if (asyn != null)
+        {
+            return;
+        }
+
         loadingImage.SetActive(true);
         loadingText.SetActive(true);
 
@@ -67,6 +77,11 @@ public class Menu : MonoBehaviour
 
     public void ToHologram()
     {
+        if (asyn != null)
+        {
+            return;
+        }
+
         loadingImage.SetActive(true);
         loadingText.SetActive(true);
 
@@ -77,6 +92,11 @@ public class Menu : MonoBehaviour
 
     public void ToAR()
     {
+        if (asyn != null)
+        {
+            return;
+        }
+
         loadingImage.SetActive(true);
         loadingText.SetActive(true);
 

@@ -83,6 +83,10 @@ public class ScreenShot : MonoBehaviour
 
     private void ShowImage()
     {
+        // The previous shot's sprite and texture are released before new ones replace them.
+        Destroy(m_sprite);
+        Destroy(m_texture2D);
+
         // Reads the whole screen from the origin into an RGB texture without mipmaps.
         m_texture2D = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
         m_texture2D.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0, false);

@@ -197,6 +197,11 @@ public class SmallManager : MonoBehaviour
 
     public void GameReStart() //ใส่กับปุ่มเริ่มใหม่ หน้าจอแพ้ หน้าจอผ่าน
     {
+        if (asyn != null)
+        {
+            return;
+        }
+
         loadingImage.SetActive(true);
         loadingText.SetActive(true);
 
@@ -209,6 +214,11 @@ public class SmallManager : MonoBehaviour
 
     public void BackToMenuTopButton()  //ใส่กับปุ่มบนซ้าย
     {
+        if (asyn != null)
+        {
+            return;
+        }
+
         isGameStart = false;
         spawners[0].SendMessage("StopSpawn");
 
@@ -222,6 +232,11 @@ public class SmallManager : MonoBehaviour
 
     public void BackToMenu() //ใส่กับปุ่มกลับหน้าหลัก หน้าจอแพ้ หน้าจอผ่าน
     {
+        if (asyn != null)
+        {
+            return;
+        }
+
         loadingImage.SetActive(true);
         loadingText.SetActive(true);
         asyn = SceneManager.LoadSceneAsync(menuSceneName);
@@ -234,6 +249,11 @@ public class SmallManager : MonoBehaviour
     /// </summary>
     public void Next() //ใส่กับปุ่มต่อไป หน้าจอผ่าน หน้าจอแพ้(กรณีอยากผ่านด่านในมือถือ)
     {
+        if (asyn != null)
+        {
+            return;
+        }
+
         loadingImage.SetActive(true);
         loadingText.SetActive(true);
         asyn = SceneManager.LoadSceneAsync(nextSceneName);
@@ -242,7 +262,7 @@ public class SmallManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Shared by every load above; a second load before it fires replaces asyn.
+    /// Shared by every load above; only the first press loads, since a held load blocks any later one.
     /// </summary>
     void LoadSceneNow()
     {

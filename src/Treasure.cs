@@ -205,6 +205,11 @@ public class Treasure : MonoBehaviour
     //回到主選單
     public void BackToMenu()
     {
+        if (asyn != null)
+        {
+            return;
+        }
+
         if (panelNum == 1)
         {
             loadingImage.SetActive(true);

@@ -103,6 +103,11 @@ public class VideoMenu : MonoBehaviour
 
     public void BackToMenu()
     {
+        if (asyn != null)
+        {
+            return;
+        }
+
         loadingImage.SetActive(true);
         loadingText.SetActive(true);
         // The 1.5 s activation hold keeps the loading screen visible, as in Treasure.

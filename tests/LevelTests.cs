@@ -142,4 +142,12 @@ public class LevelTests : GameTest
         Run("wait 0.2");
         Assert.Equal(scene, Engine.scene);
     }
+
+    [Fact]
+    public void ASecondButtonWithinTheDelayLeavesTheFirstLoadToOpen()
+    {
+        OpenLevel(1);
+        Run("press BackToMenu", "wait 0.5", "press Next", "wait 1.2");
+        Assert.Equal("Menu", Engine.scene);
+    }
 }

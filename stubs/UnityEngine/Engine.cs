@@ -18,7 +18,8 @@ namespace UnityEngine
         /// <summary>The host's scene builders, standing in for Unity's scene files.</summary>
         public static readonly Dictionary<string, Action> Scenes = new();
         internal static readonly List<GameObject> objects = new();
-        internal static AsyncOperation pending;
+        /// <summary>Scene loads in order: as in Unity, a load held by allowSceneActivation blocks the ones after it.</summary>
+        internal static readonly Queue<AsyncOperation> pending = new();
 
         class Timer { public MonoBehaviour owner; public int due, repeat; public Action act; }
         class Routine { public MonoBehaviour owner; public IEnumerator it; public int until, stepped; }
@@ -38,7 +39,7 @@ namespace UnityEngine
             timers.Clear();
             routines.Clear();
             atFrameEnd.Clear();
-            pending = null;
+            pending.Clear();
             quit = false;
             DataPath = dataPath;
             PlayerPrefs.values = null;
@@ -66,12 +67,7 @@ namespace UnityEngine
         public static void Frame()
         {
             frame++;
-            if (pending != null && pending.allowSceneActivation)
-            {
-                var next = pending.scene;
-                pending = null;
-                Load(next);
-            }
+            if (pending.Count > 0 && pending.Peek().allowSceneActivation) Load(pending.Dequeue().scene);
             foreach (var b in Live().Where(b => !b.started))
             {
                 b.started = true;
@@ -142,8 +138,11 @@ namespace UnityEngine
         {
             if (!g) return;
             var tree = g.Tree().ToList();
-            foreach (var b in tree.SelectMany(o => o.components.OfType<MonoBehaviour>()))
+            foreach (var b in tree.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
+            {
                 if (b.enabled && b.gameObject.activeInHierarchy) Call(b, "OnDisable");
+                if (b.awoken) Call(b, "OnDestroy");
+            }
             foreach (var o in tree)
             {
                 o.destroyed = true;

@@ -27,9 +27,14 @@ namespace UnityEngine
         public override bool Equals(object other) => other is Object o ? this == o : other == null && !Alive(this);
         public override int GetHashCode() => base.GetHashCode();
 
+        /// <summary>An asset, such as a texture or sprite, is released at once; null is ignored.</summary>
         public static void Destroy(Object obj, float t = 0f)
         {
-            var g = (GameObject)obj;
+            if (obj is not GameObject g)
+            {
+                if (obj is not null) obj.destroyed = true;
+                return;
+            }
             if (t <= 0) Engine.DestroyNow(g);
             else Engine.After(null, t, 0, () => Engine.DestroyNow(g));
         }

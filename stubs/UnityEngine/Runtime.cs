@@ -115,6 +115,11 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        public static AsyncOperation LoadSceneAsync(string sceneName) => Engine.pending = new AsyncOperation { scene = sceneName };
+        public static AsyncOperation LoadSceneAsync(string sceneName)
+        {
+            var load = new AsyncOperation { scene = sceneName };
+            Engine.pending.Enqueue(load);
+            return load;
+        }
     }
 }

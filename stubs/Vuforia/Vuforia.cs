@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 namespace Vuforia
 {
@@ -86,19 +85,17 @@ namespace Vuforia
 
         public void RegisterVuforiaStartedCallback(Action callback) => started.Add(callback);
         public void RegisterOnPauseCallback(Action<bool> callback) => paused.Add(callback);
-
-        /// <summary>Callbacks of destroyed behaviours are skipped.</summary>
-        static IEnumerable<T> Live<T>(List<T> callbacks) where T : Delegate =>
-            callbacks.Where(c => c.Target is not Object o || o).ToList();
+        public void UnregisterVuforiaStartedCallback(Action callback) => started.Remove(callback);
+        public void UnregisterOnPauseCallback(Action<bool> callback) => paused.Remove(callback);
 
         public void Start()
         {
-            foreach (var c in Live(started)) c();
+            foreach (var c in started.ToList()) c();
         }
 
         public void Pause(bool pause)
         {
-            foreach (var c in Live(paused)) c(pause);
+            foreach (var c in paused.ToList()) c(pause);
         }
     }
 
