@@ -49,14 +49,14 @@ public class AR : MonoBehaviour
 	private void Update()
 	{
 		Ray mouseRay = Camera.main.ScreenPointToRay(Input.mousePosition);
-		RaycastHit removeHit;
-		if (Input.GetMouseButtonDown(0) && Physics.Raycast(mouseRay, out removeHit))
+		RaycastHit mouseHit;
+		if (Input.GetMouseButtonDown(0) && Physics.Raycast(mouseRay, out mouseHit))
 		{
-			Debug.DrawLine(Camera.main.transform.position, removeHit.transform.position, Color.red, 0.1f);//輔助線
-			Debug.Log(removeHit.transform.name);
+			Debug.DrawLine(Camera.main.transform.position, mouseHit.transform.position, Color.red, 0.1f);//輔助線
+			Debug.Log(mouseHit.transform.name);
 			// isDoHouse blocks further house taps until WaitToNextTouch clears it 1.85 seconds
 			// later.
-			if (removeHit.transform.tag == "House" && !isDoHouse)
+			if (mouseHit.transform.tag == "House" && !isDoHouse)
 			{
 				isDoHouse = true;
 				// Integer Range excludes the upper bound, so num is 0 to 5, one value per trigger
@@ -88,7 +88,7 @@ public class AR : MonoBehaviour
 				}
 				StartCoroutine(WaitToNextTouch());
 			}
-			if (removeHit.transform.tag == "Bun")
+			if (mouseHit.transform.tag == "Bun")
 			{
 				if (!bunAnim.GetCurrentAnimatorStateInfo(0).IsName("Dance"))
 				{
@@ -102,14 +102,14 @@ public class AR : MonoBehaviour
 					faceNum = 0;
 				}
 			}
-			if (removeHit.transform.tag == "Pineapple")
+			if (mouseHit.transform.tag == "Pineapple")
 			{
 				if (!pineAnim.GetCurrentAnimatorStateInfo(0).IsName("Dance"))
 				{
 					pineAnim.SetTrigger("Dance");
 				}
 			}
-			if (removeHit.transform.tag == "Pudding")
+			if (mouseHit.transform.tag == "Pudding")
 			{
 				if (!puddingAnim.GetCurrentAnimatorStateInfo(0).IsName("Dance"))
 				{

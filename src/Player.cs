@@ -22,7 +22,7 @@ public class Player : MonoBehaviour
     /// Tracked x used by held-button movement; it is not updated by the lane tweens, so mixing both
     /// modes can make the player jump.
     /// </summary>
-    private float fkGo;
+    private float heldMoveX;
     private bool isRight;
     private bool isLeft;
 
@@ -40,7 +40,7 @@ public class Player : MonoBehaviour
         positionNum = 0;
         isRight = false;
         isLeft = false;
-        fkGo = transform.position.x;
+        heldMoveX = transform.position.x;
     }
 
     // Update is called once per frame
@@ -52,8 +52,8 @@ public class Player : MonoBehaviour
             if (transform.position.x < 5)
             {
                 // Speed is per frame, not scaled by time, so movement rate follows the frame rate.
-                fkGo += speed;
-                transform.position = new Vector3(fkGo, -2.46f, 0);
+                heldMoveX += speed;
+                transform.position = new Vector3(heldMoveX, -2.46f, 0);
             }
         }
 
@@ -61,8 +61,8 @@ public class Player : MonoBehaviour
         {
             if (transform.position.x > -4.43f)
             {
-                fkGo -= speed;
-                transform.position = new Vector3(fkGo, -2.46f, 0);
+                heldMoveX -= speed;
+                transform.position = new Vector3(heldMoveX, -2.46f, 0);
             }
         }
     }
